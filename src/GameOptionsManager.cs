@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GameOptionsManager : MonoBehaviour {
 
-	public enum GameType {Soccer,Fighting,Football,Jetmania}
+	public enum GameType {Soccer,Fighting,Football,Jetmania,Wrestling}
 	public int numberOfPlayers;
 	public int ballSpawnSide;
 	public bool isProMode;

@@ -16,6 +16,12 @@ public class SmoothFollow2DC: MonoBehaviour {
         thisTransform = transform;
     }
 
+	// The rule managers send this when a round is scored, to zoom in on the ball.
+	public void ChangeTarget(GameObject newTarget) {
+		target = newTarget.transform;
+		zoomToBall = true;
+	}
+
     public void Update() {
 
 		// When zooming, centre on the target at size 4; otherwise return to the origin at size

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class JetpackMainCharacter2D : MonoBehaviour {
+	public bool isDead;
+}

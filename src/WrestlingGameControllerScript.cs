@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class WrestlingGameControllerScript : MonoBehaviour {
+	public enum WrestlingGameType {Demo}
+}
