@@ -31,14 +31,14 @@ public static class Levels {
 		}
 	}
 
-	static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, bool active = true){
+	public static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, bool active = true){
 		var go = new GameObject(name) { tag = tag };
 		go.transform.parent = parent?.transform;
 		go.SetActive(active);
 		return go;
 	}
 
-	static T Add<T>(string name, string tag = "Untagged", GameObject parent = null) where T : Component, new() => Make(name, tag, parent).AddComponent<T>();
+	public static T Add<T>(string name, string tag = "Untagged", GameObject parent = null) where T : Component, new() => Make(name, tag, parent).AddComponent<T>();
 
 	static UILabel Label(string name, bool active = true) => Make(name, active: active).AddComponent<UILabel>();
 
@@ -116,7 +116,7 @@ public static class Levels {
 		return Engine.Prefab(effect);
 	}
 
-	static GameObject Fighter(string tag, int number, GameObject blood){
+	public static GameObject Fighter(string tag, int number, GameObject blood){
 		var root = Make(tag + " Fighter " + number, tag);
 		var character = root.AddComponent<MainCharacter3D>();
 		var health = root.AddComponent<TFHealthController>();

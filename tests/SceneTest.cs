@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -21,5 +23,17 @@ public abstract class SceneTest {
 	protected static void Load(string level){
 		Application.LoadLevel(level);
 		Play(2);
+	}
+
+	protected static string Capture(Action action){
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetOut(output);
+		try {
+			action();
+		} finally {
+			Console.SetOut(console);
+		}
+		return output.ToString();
 	}
 }
