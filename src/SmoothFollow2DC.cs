@@ -8,6 +8,7 @@ public class SmoothFollow2DC: MonoBehaviour {
 	
 	private Transform thisTransform;
 	private Vector2 velocity;
+	private float zoomVelocity;
 	
 	public bool zoomToBall;
 	
@@ -31,8 +32,7 @@ public class SmoothFollow2DC: MonoBehaviour {
 			// Smoothly follow the target
 			thisTransform.position = new Vector2 (Mathf.SmoothDamp (thisTransform.position.x, target.position.x, ref velocity.x, smoothTime), Mathf.SmoothDamp (thisTransform.position.y, target.position.y, ref velocity.y, smoothTime));
 			
-			// The zoom reuses velocity.y, the same damping state as the vertical move.
-			GetComponent<Camera>().orthographicSize = Mathf.SmoothDamp (GetComponent<Camera>().orthographicSize, 4f, ref velocity.y, smoothTime);
+			GetComponent<Camera>().orthographicSize = Mathf.SmoothDamp (GetComponent<Camera>().orthographicSize, 4f, ref zoomVelocity, smoothTime);
 			
 			
 		}
@@ -43,7 +43,7 @@ public class SmoothFollow2DC: MonoBehaviour {
 			thisTransform.position = new Vector2 (Mathf.SmoothDamp (thisTransform.position.x, 0, ref velocity.x, smoothTime), Mathf.SmoothDamp (thisTransform.position.y, 0, ref velocity.y, smoothTime));
 
 			
-			GetComponent<Camera>().orthographicSize = Mathf.SmoothDamp (GetComponent<Camera>().orthographicSize, 8.76f, ref velocity.y, smoothTime);
+			GetComponent<Camera>().orthographicSize = Mathf.SmoothDamp (GetComponent<Camera>().orthographicSize, 8.76f, ref zoomVelocity, smoothTime);
 			
 		}
     }

@@ -87,7 +87,8 @@ namespace UnityEngine {
 		public static float Abs(float f) => MathF.Abs(f);
 		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 
-		// A critically damped spring towards target over about smoothTime seconds of game time.
+		// A critically damped spring towards target over about smoothTime seconds of game time, never
+		// passing it.
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime){
 			float omega = 2f / smoothTime;
 			float step = omega * Time.deltaTime;
@@ -95,7 +96,13 @@ namespace UnityEngine {
 			float change = current - target;
 			float temp = (currentVelocity + omega * change) * Time.deltaTime;
 			currentVelocity = (currentVelocity - omega * temp) * decay;
-			return target + (change + temp) * decay;
+			float output = target + (change + temp) * decay;
+			// It never overshoots the target.
+			if(target - current > 0 == output > target){
+				currentVelocity = 0;
+				return target;
+			}
+			return output;
 		}
 	}
 
