@@ -89,7 +89,7 @@ public static class Levels {
 		title.lblUpgradeDetails = Make("Upgrade Details");
 	}
 
-	static UserInterfaceController Interface(){
+	public static UserInterfaceController Interface(){
 		var ui = Add<UserInterfaceController>("Interface");
 		ui.simpleHUD = Make("Simple HUD");
 		ui.proHUD = Make("Pro HUD");
