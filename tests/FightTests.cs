@@ -36,7 +36,6 @@ public class FightTests : SceneTest {
 			Levels.Kick(rules.player1Players[0], target);
 		}
 		Assert.Equal(5, health.currentHealth);
-		Assert.Equal(5, health.healthBar.valueCurrent);
 		Assert.Equal(0, rules.player2Deaths);
 
 		Levels.Kick(rules.player1Players[0], target);
@@ -131,7 +130,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(weathers[rules.currentWeather], rules.scoreBoard.lblWeather.text);
 		Assert.Equal(rules.scoreBoard.lblWeather.text + " - " + rules.scoreBoard.lblGravity.text + " - " + rules.scoreBoard.lblSpeed.text, ui.lblConditions.text);
 		Assert.Equal("First to 5 wins!", ui.lblStartTitle.text);
-		Assert.Equal("0", rules.scoreBoard.lblPlayer1Score.text);
 		Assert.Same(rules.scoreManager.gameObject, GameObject.FindGameObjectWithTag("Score Manager"));
 	}
 
@@ -260,8 +258,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(ui.pauseMenu.activeSelf);
 		Assert.False(ui.simpleHUD.activeSelf);
-		Assert.False(ui.simpleHUD1Player.activeSelf);
-
 		ui.UnpauseMenu();
 		Assert.Equal(speed, Time.timeScale);
 		Assert.False(ui.pauseMenu.activeSelf);

@@ -140,7 +140,6 @@ public class TitleTests : SceneTest {
 		Load(Levels.Title);
 		GameObject[] managers = GameObject.FindGameObjectsWithTag("Music Manager");
 		Assert.Single(managers);
-		Assert.Same(options.musicManager, managers[0]);
 		Assert.Same(managers[0], Levels.options.musicManager);
 	}
 

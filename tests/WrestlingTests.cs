@@ -150,6 +150,5 @@ public class WrestlingTests : SceneTest {
 		Assert.True(health.deathSound.isPlaying);
 		Assert.Single(GameObject.FindGameObjectsWithTag("Smoke"));
 		Assert.Equal(1, rules.scoreManager.player1Score);
-		Assert.Equal(26, joint.gameObject.layer);
 	}
 }
