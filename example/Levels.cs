@@ -148,10 +148,8 @@ public static class Levels {
 
 	static void BuildFight(){
 		MainCamera();
-		var blood = Make("Blood");
-		blood.AddComponent<ParticleSystem>().duration = 1;
+		GameObject blood = Effect("Blood");
 		blood.AddComponent<BloodScript>();
-		Engine.Prefab(blood);
 
 		fight = Add<FightingRuleManager>("Rules", "Rules Manager");
 		fight.matchTime = 90;
