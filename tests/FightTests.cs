@@ -169,7 +169,7 @@ public class FightTests : SceneTest {
 		Assert.Equal(90 - (int)Time.timeSinceLevelLoad + " secs", rules.scoreBoard.lblTimeLeft.text);
 		Levels.options.ballSpawnSide = 0;
 
-		Play(1, 80);
+		Play(1, 150);
 		Assert.Equal(FightingRuleManager.GameState.Draw, rules.currentState);
 		Assert.Equal("Draw", ui.lblGoal.text);
 		Assert.True(ui.goalPanel.activeSelf);
