@@ -63,6 +63,8 @@ public static class Levels {
 		options.musicManagerPrefab = Engine.Prefab(MusicManagerObject());
 		options.musicToggle = Add<UIToggle>("Music Toggle");
 		options.proModeToggle = Add<UIToggle>("Pro Mode Toggle");
+		options.musicToggle.onChange = options.ToggleMusic;
+		options.proModeToggle.onChange = options.ToggleProMode;
 		options.loadingScreen = Make("Loading Screen", active: false);
 		options.lblBallType = Label("Ball Type");
 		options.lblGravity = Label("Gravity");
@@ -93,8 +95,8 @@ public static class Levels {
 		var ui = Add<UserInterfaceController>("Interface");
 		ui.simpleHUD = Make("Simple HUD");
 		ui.proHUD = Make("Pro HUD");
-		ui.simpleHUD1Player = Make("Simple HUD 1 Player");
-		ui.proHUD1Player = Make("Pro HUD 1 Player");
+		ui.simpleHUD1Player = Make("Simple HUD 1 Player", active: false);
+		ui.proHUD1Player = Make("Pro HUD 1 Player", active: false);
 		ui.introHUD = Make("Intro HUD");
 		ui.lblConditions = Label("Conditions");
 		ui.lblStartTitle = Label("Start Title");
@@ -133,6 +135,7 @@ public static class Levels {
 		character.longLegs = new[] { longLeg };
 		root.AddComponent<CharacterCustomizationManager>().kitSprites = new[] { body.AddComponent<SpriteRenderer>(), leg.AddComponent<SpriteRenderer>() };
 		health.healthBar = Add<EnergyBar>("Health Bar", parent: root);
+		health.healthBar.valueCurrent = 100;
 		health.eyes = Make("Eyes", parent: root);
 		health.eyesDead = Make("Eyes Dead", parent: root, active: false);
 		health.deathParticleEffect = Effect("Death Effect");
@@ -140,14 +143,15 @@ public static class Levels {
 		return root;
 	}
 
-	// The host's collision: the attacker's leg lands on the target's body.
+	// The host's collision: the attacker's leg lands on the target's body, and both are told.
 	public static void Kick(GameObject attacker, GameObject target){
-		var collision = new Collision { collider = attacker.transform.GetChild(1).GetComponent<BoxCollider>(), contacts = new[] { new ContactPoint() } };
-		target.transform.GetChild(0).gameObject.SendMessage("OnCollisionEnter", collision);
+		GameObject leg = attacker.transform.GetChild(1).gameObject, body = target.transform.GetChild(0).gameObject;
+		body.SendMessage("OnCollisionEnter", new Collision { collider = leg.GetComponent<BoxCollider>(), contacts = new[] { new ContactPoint() } });
+		leg.SendMessage("OnCollisionEnter", new Collision { collider = body.GetComponent<BoxCollider>(), contacts = new[] { new ContactPoint() } });
 	}
 
 	static void BuildFight(){
-		MainCamera();
+		MainCamera().backgroundColor = new Color(.5f, .8f, 1);
 		GameObject blood = Effect("Blood");
 		blood.AddComponent<BloodScript>();
 
@@ -183,6 +187,8 @@ public static class Levels {
 		weather.rainSkyColor = new Color(.4f, .4f, .5f);
 		weather.snowSkyColor = new Color(.9f, .9f, 1);
 		weather.rainCloudColor = new Color(.5f, .5f, .5f);
+		weather.rainGroundColor = new Color(.6f, .6f, .7f);
+		weather.snowGroundColor = new Color(.95f, .95f, 1);
 		weather.snowCloudColor = Color.white;
 		weather.rainMaterial = new PhysicsMaterial2D { friction = .1f };
 		weather.snowMaterial = new PhysicsMaterial2D { friction = 0 };
@@ -190,7 +196,7 @@ public static class Levels {
 		weather.dryGroundSprite = new Sprite();
 		weather.snowGroundSprite = new Sprite();
 		weather.groundPlane = Make("Ground", "Ground");
-		weather.groundPlane.AddComponent<SpriteRenderer>();
+		weather.groundPlane.AddComponent<SpriteRenderer>().sprite = weather.dryGroundSprite;
 		weather.groundPlane.AddComponent<Collider2D>();
 		weather.snowParticles = Make("Snow", active: false);
 		weather.rainParticles = Make("Rain", active: false);

@@ -28,8 +28,8 @@ public class WeatherManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Rain and snow both keep the dry ground sprite and the rain ground colour; they differ in
-	/// material, friction, particles and sky.
+	/// Rain keeps the dry ground sprite and snow shows the snow sprite, each with its own ground
+	/// colour; they also differ in material, friction, particles and sky.
 	/// </summary>
 	public void SetRaining(){
         // Changes the shared physics material asset, so every collider that uses it is affected.
@@ -59,8 +59,8 @@ public class WeatherManager : MonoBehaviour {
 			I.GetComponent<SpriteRenderer>().color = snowCloudColor;
 		}
 
-		groundPlane.GetComponent<SpriteRenderer>().sprite = dryGroundSprite;
-		groundPlane.GetComponent<SpriteRenderer>().color = rainGroundColor;
+		groundPlane.GetComponent<SpriteRenderer>().sprite = snowGroundSprite;
+		groundPlane.GetComponent<SpriteRenderer>().color = snowGroundColor;
 		groundPlane.GetComponent<Collider2D>().sharedMaterial = snowMaterial;
 
 	}

@@ -18,6 +18,18 @@ public class UIScrollBar : MonoBehaviour {
 	public float value;
 }
 
+// Calls onChange, as the scene's change handlers, whenever the value changes.
 public class UIToggle : MonoBehaviour {
-	public bool value;
+	public System.Action<bool> onChange;
+	bool state;
+
+	public bool value {
+		get => state;
+		set {
+			if(value != state){
+				state = value;
+				onChange?.Invoke(value);
+			}
+		}
+	}
 }

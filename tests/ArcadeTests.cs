@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -89,24 +88,26 @@ public class ArcadeTests : SceneTest {
 
 	[Fact]
 	public void TimerCoroutinesCallBackAfterTheirWait(){
-		int calls = 0;
-		IEnumerator once = Timer.Start(1, () => calls++), repeat = Timer.Start(1, true, () => calls++);
-		Assert.True(once.MoveNext());
-		Assert.IsType<WaitForSeconds>(once.Current);
-		Assert.False(once.MoveNext());
-		repeat.MoveNext();
-		Assert.True(repeat.MoveNext());
-		Assert.Equal(2, calls);
+		var host = Levels.Add<MonoBehaviour>("Host");
+		int once = 0, repeat = 0, next = 0, real = 0;
+		host.StartCoroutine(Timer.Start(1, () => once++));
+		host.StartCoroutine(Timer.Start(1, true, () => repeat++));
+		host.StartCoroutine(Timer.NextFrame(() => next++));
+		Play(1, 0.5f);
+		Assert.Equal(0, once);
+		Assert.Equal(1, next);
+		Play(1, 0.5f);
+		Assert.Equal(1, once);
+		Play(3, 1);
+		Assert.Equal(1, once);
+		Assert.Equal(4, repeat);
 
-		IEnumerator real = Timer.StartRealtime(1, () => calls++);
 		Time.timeScale = 0;
-		Assert.True(real.MoveNext());
-		Play(1, 1);
-		Assert.False(real.MoveNext());
-		IEnumerator next = Timer.NextFrame(() => calls++);
-		next.MoveNext();
-		Assert.IsType<WaitForEndOfFrame>(next.Current);
-		next.MoveNext();
-		Assert.Equal(4, calls);
+		host.StartCoroutine(Timer.StartRealtime(1, () => real++));
+		Play(1, 0.5f);
+		Assert.Equal(0, real);
+		Play(1, 0.5f);
+		Assert.Equal(1, real);
+		Assert.Equal(4, repeat);
 	}
 }

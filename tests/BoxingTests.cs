@@ -34,10 +34,12 @@ public class BoxingTests : SceneTest {
 
 	[Fact]
 	public void AGuardCostsStaminaAndRaisesTheArms(){
+		player.forearm01.transform.rotation = Quaternion.Euler(0, 0, 90);
 		player.GuardUp();
 		Play(1, 0.5f);
 		Assert.Equal(98.5f, player.stamina, 3);
-		Assert.NotEqual(0, player.forearm01.angularVelocity);
+		// Turned a quarter off the guard pose, the forearm is pushed back counter-clockwise.
+		Assert.Equal(100 * 0.02f, player.forearm01.angularVelocity, 3);
 		player.GuardDown();
 		player.LowGuardUp();
 		Play(1, 0.5f);
@@ -97,7 +99,7 @@ public class BoxingTests : SceneTest {
 		Assert.False(hit.isPlaying);
 		player.SendMessage("OnCollisionEnter2D", new Collision2D { collider = cpu.hand01.GetComponent<Collider2D>(), relativeVelocity = new Vector2(3, 4) });
 		Assert.True(hit.isPlaying);
-		Assert.Equal(10, hit.volume);
+		Assert.Equal(1, hit.volume);
 	}
 
 	[Fact]

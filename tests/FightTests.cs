@@ -10,7 +10,6 @@ public class FightTests : SceneTest {
 	FightingRuleManager StartFight(bool onePlayer = false){
 		Load(Levels.Title);
 		if(onePlayer){
-			Levels.options.ToggleProMode(true);
 			Levels.options.Start1Player();
 		}else{
 			Levels.options.Start2Player();
@@ -97,17 +96,13 @@ public class FightTests : SceneTest {
 		StartFight();
 		Rigidbody body = rules.player2Players[0].GetComponent<MainCharacter3D>().Skeleton;
 		body.velocity = new Vector3(3, 4, 0);
-		var collision = new Collision { collider = body.GetComponent<BoxCollider>(), contacts = new[] { new ContactPoint() } };
-		GameObject kickingLeg = rules.player1Players[0].transform.GetChild(1).gameObject;
 
-		Assert.Contains("KICK", Capture(() => kickingLeg.SendMessage("OnCollisionEnter", collision)));
+		Assert.Contains("KICK", Capture(() => Levels.Kick(rules.player1Players[0], rules.player2Players[0])));
 		Assert.Equal(3 + 0.6f * 114, body.velocity.x, 3);
 		Assert.Equal(4 + 0.8f * 114, body.velocity.y, 3);
 
-		Rigidbody still = rules.player2Players[1].GetComponent<MainCharacter3D>().Skeleton;
-		collision.collider = still.GetComponent<BoxCollider>();
-		kickingLeg.SendMessage("OnCollisionEnter", collision);
-		Assert.Equal(0, still.velocity.magnitude);
+		Levels.Kick(rules.player1Players[0], rules.player2Players[1]);
+		Assert.Equal(0, rules.player2Players[1].GetComponent<MainCharacter3D>().Skeleton.velocity.magnitude);
 	}
 
 	[Fact]
@@ -115,8 +110,10 @@ public class FightTests : SceneTest {
 		StartFight();
 		Assert.Equal(FightingRuleManager.GameState.Playing, rules.currentState);
 		Assert.Same(Levels.options, rules.gameOptionsManager);
-		Assert.True(ui.simpleHUD.activeSelf);
-		Assert.False(ui.proHUD.activeSelf);
+		// The title's toggle shows pro mode on first load, and the round follows it.
+		Assert.True(rules.gameOptionsManager.isProMode);
+		Assert.True(ui.proHUD.activeSelf);
+		Assert.False(ui.simpleHUD.activeSelf);
 		Assert.Equal("Player 2", rules.scoreBoard.lblPlayer2.text);
 		Assert.False(rules.player2Players[0].GetComponent<MainCharacter3D>().isCPU);
 		Assert.Equal("Regular Legs", rules.scoreBoard.lblLegs.text);
@@ -257,19 +254,19 @@ public class FightTests : SceneTest {
 		ui.LoadPauseMenu();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(ui.pauseMenu.activeSelf);
-		Assert.False(ui.simpleHUD.activeSelf);
+		Assert.False(ui.proHUD.activeSelf);
 		ui.UnpauseMenu();
 		Assert.Equal(speed, Time.timeScale);
 		Assert.False(ui.pauseMenu.activeSelf);
-		Assert.True(ui.simpleHUD.activeSelf);
-		Assert.False(ui.simpleHUD1Player.activeSelf);
+		Assert.True(ui.proHUD.activeSelf);
+		Assert.False(ui.proHUD1Player.activeSelf);
 	}
 
 	[Fact]
 	public void WeatherChangesFrictionParticlesSkyAndGround(){
 		StartFight();
 		WeatherManager weather = rules.weatherManager;
-		SpriteRenderer cloud = GameObject.FindGameObjectWithTag("Cloud").GetComponent<SpriteRenderer>();
+		SpriteRenderer cloud = GameObject.FindGameObjectWithTag("Cloud").GetComponent<SpriteRenderer>(), ground = weather.groundPlane.GetComponent<SpriteRenderer>();
 
 		weather.SetRaining();
 		Assert.Equal(0.05f, weather.playerMaterial.friction);
@@ -277,13 +274,16 @@ public class FightTests : SceneTest {
 		Assert.False(weather.snowParticles.activeSelf);
 		Assert.Equal(weather.rainSkyColor, Camera.main.backgroundColor);
 		Assert.Equal(weather.rainCloudColor, cloud.color);
+		Assert.Same(weather.dryGroundSprite, ground.sprite);
+		Assert.Equal(weather.rainGroundColor, ground.color);
 		Assert.Same(weather.rainMaterial, weather.groundPlane.GetComponent<Collider2D>().sharedMaterial);
 
 		weather.SetSnowing();
 		Assert.Equal(0, weather.playerMaterial.friction);
 		Assert.True(weather.snowParticles.activeSelf);
 		Assert.Equal(weather.snowCloudColor, cloud.color);
-		Assert.Equal(weather.rainGroundColor, weather.groundPlane.GetComponent<SpriteRenderer>().color);
+		Assert.Same(weather.snowGroundSprite, ground.sprite);
+		Assert.Equal(weather.snowGroundColor, ground.color);
 		Assert.Same(weather.snowMaterial, weather.groundPlane.GetComponent<Collider2D>().sharedMaterial);
 
 		weather.SetDry();

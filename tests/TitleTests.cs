@@ -121,18 +121,19 @@ public class TitleTests : SceneTest {
 	[Fact]
 	public void MusicAndProModeTogglesSaveTheirInvertedPrefs(){
 		AudioSource music = options.musicManager.GetComponent<MusicManager>().mainMusic;
-		options.ToggleMusic(false);
+		options.musicToggle.value = false;
 		Assert.Equal(1, PlayerPrefs.GetInt("Music Off"));
 		Assert.False(music.isPlaying);
-		options.ToggleMusic(true);
+		options.musicToggle.value = true;
 		Assert.Equal(0, PlayerPrefs.GetInt("Music Off"));
 		Assert.True(music.isPlaying);
 
-		options.ToggleProMode(true);
+		options.proModeToggle.value = false;
+		Assert.False(options.isProMode);
+		Assert.Equal(1, PlayerPrefs.GetInt("Pro Mode On"));
+		options.proModeToggle.value = true;
 		Assert.True(options.isProMode);
 		Assert.Equal(0, PlayerPrefs.GetInt("Pro Mode On"));
-		options.ToggleProMode(false);
-		Assert.Equal(1, PlayerPrefs.GetInt("Pro Mode On"));
 	}
 
 	[Fact]

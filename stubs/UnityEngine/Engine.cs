@@ -1,6 +1,8 @@
 // Not an engine API: the host's handle on the engine stand-in. It runs frames as the engine would,
-// loads levels through LevelLoader, keeps prefabs out of the scene and resets it all between runs.
+// resumes coroutines, loads levels through LevelLoader, keeps prefabs out of the scene and resets
+// it all between runs.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,6 +10,7 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal static List<(MonoBehaviour target, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
+		internal static List<(MonoBehaviour owner, IEnumerator routine, float resumeTime)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
 		internal static string levelToLoad;
 
 		// Builds the named level; set by the host.
@@ -19,6 +22,7 @@ namespace UnityEngine {
 			Time.timeSinceLevelLoad += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
 			MonoBehaviour[] scripts = scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+			var due = coroutines.Where(c => !(c.routine.Current is WaitForEndOfFrame) && c.resumeTime <= Time.time).ToList();
 			foreach(MonoBehaviour b in scripts.Where(b => !b.started)){
 				if(Running(b)){
 					b.started = true;
@@ -32,12 +36,14 @@ namespace UnityEngine {
 					}
 				}
 			}
+			Resume(due);
 			foreach(var invoke in invokes.Where(i => i.time <= Time.time).ToList()){
 				invokes.Remove(invoke);
 				if(invoke.target){
 					invoke.target.Call(invoke.method);
 				}
 			}
+			Resume(coroutines.Where(c => c.routine.Current is WaitForEndOfFrame).ToList());
 			RemoveDestroyed();
 			if(levelToLoad != null){
 				string level = levelToLoad;
@@ -49,6 +55,16 @@ namespace UnityEngine {
 				Time.timeSinceLevelLoad = 0;
 				Application.loadedLevelName = level;
 				LevelLoader(level);
+			}
+		}
+
+		// Runs each coroutine on to its next yield; a WaitForSeconds sets the game time to wait for.
+		internal static void Resume(IEnumerable<(MonoBehaviour owner, IEnumerator routine, float resumeTime)> due){
+			foreach(var c in due){
+				coroutines.Remove(c);
+				if(c.owner && c.routine.MoveNext()){
+					coroutines.Add((c.owner, c.routine, Time.time + (c.routine.Current is WaitForSeconds wait ? wait.seconds : 0)));
+				}
 			}
 		}
 
@@ -72,6 +88,7 @@ namespace UnityEngine {
 		public static void Reset(){
 			scene.Clear();
 			invokes.Clear();
+			coroutines.Clear();
 			levelToLoad = null;
 			Application.loadedLevelName = null;
 			PlayerPrefs.DeleteAll();

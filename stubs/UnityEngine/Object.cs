@@ -171,6 +171,10 @@ namespace UnityEngine {
 			Engine.invokes.Add((this, methodName, Time.time + time));
 		}
 
+		public void StartCoroutine(System.Collections.IEnumerator routine){
+			Engine.Resume(new[] { (this, routine, 0f) });
+		}
+
 		public static void print(object message){
 			Console.WriteLine(message);
 		}

@@ -58,7 +58,8 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public float volume = 1;
+		float level = 1;
+		public float volume { get => level; set => level = Mathf.Clamp(value, 0, 1); }
 		public bool isPlaying { get; private set; }
 
 		public void Play(){
@@ -75,7 +76,10 @@ namespace UnityEngine {
 	}
 
 	public class WaitForSeconds {
+		internal float seconds;
+
 		public WaitForSeconds(float seconds){
+			this.seconds = seconds;
 		}
 	}
 
