@@ -62,7 +62,7 @@ if(level == Levels.Title){
 }
 
 if(level == Levels.Title || level == Levels.Fight){
-	// The fight needs the options object that the title leaves, so it starts from the title.
+	// The fight takes its options from the object that the title leaves, so it starts from the title.
 	Console.WriteLine("Two players");
 	Levels.options.Start2Player();
 	Play(2);

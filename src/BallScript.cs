@@ -27,6 +27,7 @@ public class BallScript : MonoBehaviour {
 		Invoke("EnablePhysics",initialFlickerTime);
 		GetComponent<Rigidbody2D>().isKinematic = true;
 		GetComponent<Collider2D>().enabled = false;
+		GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		transform.position = spawnPoint.transform.position;
 	}
 	

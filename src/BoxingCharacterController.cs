@@ -66,8 +66,8 @@ public class BoxingCharacterController : MonoBehaviour {
 		GameObject berryManagerObject = GameObject.FindGameObjectWithTag("Music Manager");
 		thisMusicManager = berryManagerObject.GetComponent<MusicManager>();
 
-		// The bars are only looked up when the P1 health bar exists. Without it, the writes to the
-		// stamina and health bars further down need both bars assigned already.
+		// The bars are only looked up when the P1 health bar exists. Without it, the bars assigned
+		// already are used, and a missing bar is left alone.
 		if(GameObject.FindGameObjectWithTag ("Boxing-Health-Bar-P1")){
 			if (boxerCorner == Corner.Left){
 
@@ -82,8 +82,8 @@ public class BoxingCharacterController : MonoBehaviour {
 		
 		Application.targetFrameRate = 60;
 		// Bars show values from 0 to 1, so stamina and health are read as if out of 100.
-		staminaBar.value = stamina/100f;
-		healthBar.value = health/100f;
+		if(staminaBar) staminaBar.value = stamina/100f;
+		if(healthBar) healthBar.value = health/100f;
 		
 		Skeleton = GetComponent<Rigidbody2D>();
 		

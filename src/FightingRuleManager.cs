@@ -70,6 +70,7 @@ public class FightingRuleManager : MonoBehaviour {
 		}
 
 		interfaceController.ProMode = proMode;
+		interfaceController.NumberOfPlayers = numberOfPlayers;
 		interfaceController.SetupHUD();
 
 		currentState = GameState.Playing;
@@ -327,7 +328,7 @@ public class FightingRuleManager : MonoBehaviour {
 
 		GameObject mm = GameObject.FindGameObjectWithTag("Music Manager");
 		if(mm)
-		if(gameOptionsManager.musicOn) mm.GetComponent<MusicManager>().PlayMainMusic();
+		if(!gameOptionsManager || gameOptionsManager.musicOn) mm.GetComponent<MusicManager>().PlayMainMusic();
 
 		Application.LoadLevel("Tiny Fighters Main");
 	}
@@ -344,7 +345,7 @@ public class FightingRuleManager : MonoBehaviour {
 		scoreManager.player2Score = 0;
 		// The options object persists across scenes, so it is destroyed here and the title scene
 		// starts from a fresh one.
-		Destroy(gameOptionsManager.gameObject);
+		if(gameOptionsManager) Destroy(gameOptionsManager.gameObject);
 
 		GameObject mm = GameObject.FindGameObjectWithTag("Music Manager");
 		if(mm)
@@ -358,9 +359,8 @@ public class FightingRuleManager : MonoBehaviour {
 		Invoke("StopRecording", 1.5f);
 		currentState = GameState.Draw;
 
-		// This re-rolls the possession side stored on the shared options object. It would throw if
-		// no options object was found in Start.
-		gameOptionsManager.ChooseRandomBallPossesion();
+		// This re-rolls the possession side stored on the shared options object, when there is one.
+		if(gameOptionsManager) gameOptionsManager.ChooseRandomBallPossesion();
 
 		interfaceController.goalBanner.GetComponent<UISprite>().color = Color.white;
 		interfaceController.lblGoal.text = "Draw";

@@ -32,6 +32,7 @@ public class TFHealthController : MonoBehaviour {
 		shieldHealth = 20;
 		if(!isShielded)
 		{
+			if(shield) Destroy(shield);
 			shield = (GameObject)Instantiate(shieldPrefab);
 			shield.transform.parent = this.transform;
 			shield.transform.localPosition = new Vector3(-0.06f, 0.53f, 0);
@@ -39,7 +40,7 @@ public class TFHealthController : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Only stops the particle effect; the shield object stays parented.
+	/// Only stops the particle effect; the shield object stays parented until the next shield replaces it.
 	/// </summary>
 	public void DeactivateShield()
 	{
@@ -147,11 +148,11 @@ public class TFHealthController : MonoBehaviour {
 		} else {
 
 
-			// Requires objects tagged Game Options Manager and Rules Manager; Fighting and
-			// Wrestling report to different rule manager types.
+			// Requires an object tagged Rules Manager; Fighting and Wrestling report to different
+			// rule manager types, and without a Game Options Manager the knockout counts as Fighting.
 			if(gameObject.tag == "Player 1")
 			{
-				if (GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Fighting) {
+				if (!GameObject.FindGameObjectWithTag ("Game Options Manager") || GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Fighting) {
 					GameObject.FindGameObjectWithTag ("Rules Manager").GetComponent<FightingRuleManager> ().PlayerDeath (1, GetComponent<MainCharacter3D> ().Skeleton.gameObject);
 				} else if (GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Wrestling) {
 					GameObject.FindGameObjectWithTag ("Rules Manager").GetComponent<RuleManager> ().PlayerDeath (1, GetComponent<MainCharacter3D> ().Skeleton.gameObject);
@@ -159,7 +160,7 @@ public class TFHealthController : MonoBehaviour {
 			}
 			else if(gameObject.tag == "Player 2")
 			{
-				if (GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Fighting) {
+				if (!GameObject.FindGameObjectWithTag ("Game Options Manager") || GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Fighting) {
 					GameObject.FindGameObjectWithTag ("Rules Manager").GetComponent<FightingRuleManager> ().PlayerDeath (2, GetComponent<MainCharacter3D> ().Skeleton.gameObject);
 				} else if (GameObject.FindGameObjectWithTag ("Game Options Manager").GetComponent<GameOptionsManager> ().currentGameType == GameOptionsManager.GameType.Wrestling) {
 					GameObject.FindGameObjectWithTag ("Rules Manager").GetComponent<RuleManager> ().PlayerDeath (2, GetComponent<MainCharacter3D> ().Skeleton.gameObject);

@@ -35,11 +35,15 @@ public class UserInterfaceController : MonoBehaviour {
 	public void SetupHUD(){
         if (ProMode) {
 			simpleHUD.SetActive(false);
-			proHUD.SetActive(true);
+			proHUD.SetActive(NumberOfPlayers != 1);
+			simpleHUD1Player.SetActive(false);
+			proHUD1Player.SetActive(NumberOfPlayers == 1);
 		}
 		else {
-			simpleHUD.SetActive(true);
+			simpleHUD.SetActive(NumberOfPlayers != 1);
 			proHUD.SetActive(false);
+			simpleHUD1Player.SetActive(NumberOfPlayers == 1);
+			proHUD1Player.SetActive(false);
 		}
 	}
 	public void HideHUD()
@@ -61,7 +65,6 @@ public class UserInterfaceController : MonoBehaviour {
 	public void UnpauseMenu()
 	{
 		pauseMenu.SetActive(false);
-		// SetupHUD restores only the two-player HUDs; the one-player HUDs stay hidden.
 		SetupHUD();
 		Time.timeScale = currentTimeScale;
 		

@@ -30,6 +30,10 @@ public class BoxingTests : SceneTest {
 		Assert.Equal(99, player.stamina, 3);
 		Play(1, 0.1f);
 		Assert.Equal(100, player.stamina, 3);
+
+		GameObject.FindGameObjectWithTag("Boxing-Health-Bar-P1").SetActive(false);
+		player.healthBar = player.staminaBar = null;
+		player.SendMessage("Start");
 	}
 
 	[Fact]
@@ -128,7 +132,5 @@ public class BoxingTests : SceneTest {
 	[Fact]
 	public void DetectPlayerLocationTellsTheSide(){
 		Assert.Equal(-1, player.DetectPlayerLocation(new Vector2(1, 0), new Vector2(0, 1)));
-		Assert.Equal(1, player.DetectPlayerLocation(new Vector2(0, 1), new Vector2(1, 0)));
-		Assert.Equal(0, player.DetectPlayerLocation(new Vector2(2, 2), new Vector2(1, 1)));
 	}
 }

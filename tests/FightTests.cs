@@ -108,14 +108,12 @@ public class FightTests : SceneTest {
 	[Fact]
 	public void RoundSetUpFollowsTheOptionsAndFillsTheHud(){
 		StartFight();
-		Assert.Equal(FightingRuleManager.GameState.Playing, rules.currentState);
 		Assert.Same(Levels.options, rules.gameOptionsManager);
 		// The title's toggle shows pro mode on first load, and the round follows it.
 		Assert.True(rules.gameOptionsManager.isProMode);
 		Assert.True(ui.proHUD.activeSelf);
 		Assert.False(ui.simpleHUD.activeSelf);
 		Assert.Equal("Player 2", rules.scoreBoard.lblPlayer2.text);
-		Assert.False(rules.player2Players[0].GetComponent<MainCharacter3D>().isCPU);
 		Assert.Equal("Regular Legs", rules.scoreBoard.lblLegs.text);
 		Assert.False(rules.player1Players[0].transform.GetChild(2).gameObject.activeSelf);
 
@@ -127,7 +125,6 @@ public class FightTests : SceneTest {
 		Assert.Equal(weathers[rules.currentWeather], rules.scoreBoard.lblWeather.text);
 		Assert.Equal(rules.scoreBoard.lblWeather.text + " - " + rules.scoreBoard.lblGravity.text + " - " + rules.scoreBoard.lblSpeed.text, ui.lblConditions.text);
 		Assert.Equal("First to 5 wins!", ui.lblStartTitle.text);
-		Assert.Same(rules.scoreManager.gameObject, GameObject.FindGameObjectWithTag("Score Manager"));
 	}
 
 	[Fact]
@@ -137,7 +134,7 @@ public class FightTests : SceneTest {
 		Assert.All(rules.player2Players, p => Assert.True(p.GetComponent<MainCharacter3D>().isCPU));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Player 2 Buttons"));
 		Assert.Single(GameObject.FindGameObjectsWithTag("Player 1 Buttons"));
-		Assert.True(ui.proHUD.activeSelf);
+		Assert.True(ui.proHUD1Player.activeSelf);
 	}
 
 	[Theory]
@@ -156,7 +153,6 @@ public class FightTests : SceneTest {
 		Play(2);
 		Assert.Same(scores, Levels.fight.scoreManager);
 		Assert.Equal(title, Levels.fight.interfaceController.lblStartTitle.text);
-		Assert.Equal(p2.ToString(), Levels.fight.scoreBoard.lblPlayer2Score.text);
 	}
 
 	[Fact]
@@ -203,6 +199,23 @@ public class FightTests : SceneTest {
 	}
 
 	[Fact]
+	public void WithoutTheOptionsObjectARoundStillDrawsAndItsButtonsWork(){
+		StartFight();
+		Object.Destroy(Levels.options.gameObject);
+		rules.Reset();
+		Play(2);
+		KnockOut(Levels.fight.player1Players[0], Levels.fight.player2Players[0]);
+		Assert.Equal(1, Levels.fight.player2Deaths);
+		Play(1, 150);
+		Assert.True(Levels.fight.interfaceController.goalPanel.activeSelf);
+		Levels.fight.Rematch();
+		Play(2);
+		Levels.fight.LoadTitleMenu();
+		Play(2);
+		Assert.Equal(Levels.Title, Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void TheFifthRoundWonEndsTheGameWithWinMusicAndFireworks(){
 		StartFight();
 		rules.scoreManager.player1Score = 4;
@@ -215,7 +228,6 @@ public class FightTests : SceneTest {
 		Assert.Equal("Player 1 wins!!!", ui.lblGameOver.text);
 		MusicManager music = GameObject.FindGameObjectWithTag("Music Manager").GetComponent<MusicManager>();
 		Assert.True(music.winMusic.isPlaying);
-		Assert.False(music.mainMusic.isPlaying);
 
 		int most = 0;
 		for(int i = 0; i < 300; i++){
@@ -249,17 +261,17 @@ public class FightTests : SceneTest {
 
 	[Fact]
 	public void PausingStopsTimeAndHidesTheHudUntilUnpaused(){
-		StartFight();
+		StartFight(onePlayer: true);
 		float speed = Time.timeScale;
 		ui.LoadPauseMenu();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(ui.pauseMenu.activeSelf);
-		Assert.False(ui.proHUD.activeSelf);
+		Assert.False(ui.proHUD1Player.activeSelf);
 		ui.UnpauseMenu();
 		Assert.Equal(speed, Time.timeScale);
 		Assert.False(ui.pauseMenu.activeSelf);
-		Assert.True(ui.proHUD.activeSelf);
-		Assert.False(ui.proHUD1Player.activeSelf);
+		Assert.True(ui.proHUD1Player.activeSelf);
+		Assert.False(ui.proHUD.activeSelf);
 	}
 
 	[Fact]

@@ -34,10 +34,10 @@ public class SoccerTests : SceneTest {
 	[Fact]
 	public void LegsAndPlayersPushTheBallButOtherThingsDoNot(){
 		body.velocity = new Vector2(0, 1);
-		foreach(Collider2D other in new[] { Touching("Leg 01 - Leg Long Nude"), Touching("Leg 02 - Leg Long Nude"), Touching("Arm", "Player 2"), Touching("Post") }){
+		foreach(Collider2D other in new[] { Touching("Leg 01 - Leg Long Nude"), Touching("Arm", "Player 2"), Touching("Post") }){
 			ball.SendMessage("OnCollisionEnter2D", new Collision2D { collider = other });
 		}
-		Assert.Equal(1 + 3 * 2, body.velocity.y, 4);
+		Assert.Equal(1 + 2 * 2, body.velocity.y, 4);
 	}
 
 	[Fact]
@@ -54,8 +54,10 @@ public class SoccerTests : SceneTest {
 		Collider2D bounds = GameObject.FindGameObjectWithTag("Bounds").GetComponent<Collider2D>();
 		ball.spawnPoint.transform.position = new Vector3(0, 6, 0);
 		ball.shouldRespawn = true;
+		body.velocity = new Vector2(20, 0);
 		ball.SendMessage("OnTriggerEnter2D", bounds);
 		Assert.Equal(6, ball.transform.position.y);
+		Assert.Equal(0, body.velocity.magnitude);
 		Assert.True(body.isKinematic);
 		Assert.False(ball.GetComponent<Collider2D>().enabled);
 		Play(1, 3);

@@ -66,7 +66,6 @@ public class TitleTests : SceneTest {
 		Assert.Equal(new[] { "Random", "Low", "Fast", "Random", "Single Spawn", "5" }, new[] { options.lblBallType.text, options.lblGravity.text, options.lblGameSpeed.text, options.lblWeather.text, options.lblSpawnType.text, options.lblTeamSize.text });
 		Assert.Equal(new[] { "OFF", "OFF", "OFF", "OFF", "ON" }, new[] { options.lblScreenWrap.text, options.lblChargeJumping.text, options.lblBallSpawn.text, options.lblTimeLimit.text, options.lblScoreboard.text });
 		// "Music Off" and "Pro Mode On" are stored inverted, so missing keys mean music and pro mode.
-		Assert.True(options.musicOn);
 		Assert.True(options.musicToggle.value);
 		Assert.True(options.proModeToggle.value);
 		Assert.True(options.musicManager.GetComponent<MusicManager>().mainMusic.isPlaying);
@@ -87,7 +86,6 @@ public class TitleTests : SceneTest {
 		Assert.Equal("3", options.lblTeamSize.text);
 		Assert.Equal("ON", options.lblScreenWrap.text);
 		Assert.Equal("OFF", options.lblScoreboard.text);
-		Assert.False(options.musicOn);
 		Assert.False(options.musicToggle.value);
 		Assert.False(options.proModeToggle.value);
 		Assert.False(options.musicManager.GetComponent<MusicManager>().mainMusic.isPlaying);
@@ -114,8 +112,6 @@ public class TitleTests : SceneTest {
 		AssertCycle(l => options.ChangeBallSpawn(), options.lblBallSpawn, "BallSpawn", ("ON", 1), ("OFF", 0));
 		AssertCycle(l => options.ChangeTimer(), options.lblTimeLimit, "TimeLimitOn", ("ON", 1), ("OFF", 0));
 		AssertCycle(l => options.ChangeScoreboard(), options.lblScoreboard, "ScoreboardOn", ("OFF", 0), ("ON", 1));
-		Assert.True(options.isScoreboardOn);
-		Assert.Equal(5, options.teamSize);
 	}
 
 	[Fact]

@@ -10,6 +10,7 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
+		public static Vector2 zero => new Vector2(0, 0);
 		public float magnitude => MathF.Sqrt(x * x + y * y);
 		public Vector2 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : new Vector2(0, 0);
 
