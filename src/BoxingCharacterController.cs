@@ -63,8 +63,8 @@ public class BoxingCharacterController : MonoBehaviour {
 	void Start () {
 		
 
-		GameObject berryManagerObject = GameObject.FindGameObjectWithTag("Music Manager");
-		thisMusicManager = berryManagerObject.GetComponent<MusicManager>();
+		GameObject musicManagerObject = GameObject.FindGameObjectWithTag("Music Manager");
+		thisMusicManager = musicManagerObject.GetComponent<MusicManager>();
 
 		// The bars are only looked up when the P1 health bar exists. Without it, the bars assigned
 		// already are used, and a missing bar is left alone.
@@ -104,8 +104,7 @@ public class BoxingCharacterController : MonoBehaviour {
 	/// when they are parallel.
 	/// </summary>
 	public float DetectPlayerLocation(Vector2 A, Vector2 B){
-		float dot = -A.x*B.y + A.y*B.x;
-		return dot;
+		return -A.x*B.y + A.y*B.x;
 	}
 	
 	public void GuardUp(){
@@ -394,17 +393,17 @@ public class BoxingCharacterController : MonoBehaviour {
 		// recovery.
 		if(shouldGuard && stamina>0){
 			ReduceStamina(Time.deltaTime*3);
-			float stabilityVar = 100;
-			float stabilityVar01 = .1f;
-			StabalizeArm01(stabilityVar,stabilityVar01);
-			StabalizeArm02(stabilityVar,stabilityVar01);
+			float armStabilitySpeed = 100;
+			float armStability = .1f;
+			StabalizeArm01(armStabilitySpeed,armStability);
+			StabalizeArm02(armStabilitySpeed,armStability);
 		}else if(shouldLowGuard && stamina>0){
 			
 			ReduceStamina(Time.deltaTime*3);
-			float stabilityVar = 100;
-			float stabilityVar01 = .1f;
-			LowGuardArm01(stabilityVar,stabilityVar01);
-			LowGuardArm02(stabilityVar,stabilityVar01);
+			float armStabilitySpeed = 100;
+			float armStability = .1f;
+			LowGuardArm01(armStabilitySpeed,armStability);
+			LowGuardArm02(armStabilitySpeed,armStability);
 		}else if(isArmMoving && stamina>0){
 			// Swinging costs 10 stamina per second, scaled by how far the slider is pushed.
 			ReduceStamina(Time.deltaTime*10*Mathf.Abs(armSliderValue));
@@ -499,12 +498,12 @@ public class BoxingCharacterController : MonoBehaviour {
 		isDead = true;
 			// After a knockout the leg hinges get wider limits, from -90 to 35 degrees, so the
 			// legs fold.
-			JointAngleLimits2D limitArm = legHinge01.limits;
-			limitArm.min = -90;
-			limitArm.max = 35;
+			JointAngleLimits2D legLimits = legHinge01.limits;
+			legLimits.min = -90;
+			legLimits.max = 35;
 		
-			legHinge01.limits = limitArm;
-			legHinge02.limits = limitArm;
+			legHinge01.limits = legLimits;
+			legHinge02.limits = legLimits;
 
 			if(boxerCorner == Corner.Left){
 			gameController.ShowKOLabel("Player 1");

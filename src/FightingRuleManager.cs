@@ -61,9 +61,9 @@ public class FightingRuleManager : MonoBehaviour {
 
 		// The options object only exists if the menu scene ran first, so without it the inspector
 		// values for numberOfPlayers and proMode are kept.
-		GameObject s =  GameObject.FindGameObjectWithTag("Game Options Manager");
-		if(s){
-			gameOptionsManager = s.GetComponent<GameOptionsManager>();
+		GameObject optionsObject =  GameObject.FindGameObjectWithTag("Game Options Manager");
+		if(optionsObject){
+			gameOptionsManager = optionsObject.GetComponent<GameOptionsManager>();
 
 			numberOfPlayers = gameOptionsManager.numberOfPlayers;
 			proMode = gameOptionsManager.isProMode;
@@ -77,12 +77,12 @@ public class FightingRuleManager : MonoBehaviour {
 
 		// The score manager is reused between rounds so the score carries over, and it is only
 		// made from the prefab when none is found.
-		GameObject o = GameObject.FindGameObjectWithTag("Score Manager");
-		if(o == null){
-			o = (GameObject)Instantiate(scoreManagerPrefab);
+		GameObject scoreManagerObject = GameObject.FindGameObjectWithTag("Score Manager");
+		if(scoreManagerObject == null){
+			scoreManagerObject = (GameObject)Instantiate(scoreManagerPrefab);
 		}
 		
-		scoreManager = o.GetComponent<ScoreManager>();
+		scoreManager = scoreManagerObject.GetComponent<ScoreManager>();
 		RefreshScoreboard();
 
 		player1Buttons = GameObject.FindGameObjectsWithTag("Player 1 Buttons");

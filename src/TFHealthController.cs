@@ -180,11 +180,11 @@ public class TFHealthController : MonoBehaviour {
 		eyesDead.SetActive(true);
 		// Moves the body onto layer 26, but only two levels of children deep.
 		gameObject.layer = 26;
-		foreach (Transform i in transform)
+		foreach (Transform child in transform)
 		{
-			i.gameObject.layer = 26;
-			foreach(Transform i1 in i){
-				i1.gameObject.layer = 26;
+			child.gameObject.layer = 26;
+			foreach(Transform grandchild in child){
+				grandchild.gameObject.layer = 26;
 			}
 		}
 	}

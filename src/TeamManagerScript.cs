@@ -24,15 +24,15 @@ public class TeamManagerScript : MonoBehaviour
 		
 		// Every tagged player needs a CharacterCustomizationManager; kit colour depends only on
 		// the tag.
-		foreach(GameObject I in Player1Players)
+		foreach(GameObject player in Player1Players)
 		{
-			CharacterCustomizationManager CCM = I.GetComponent<CharacterCustomizationManager>();
+			CharacterCustomizationManager CCM = player.GetComponent<CharacterCustomizationManager>();
 			CCM.SetKitColor (Player1KitColor);
 		}
 		
-		foreach(GameObject I in Player2Players)
+		foreach(GameObject player in Player2Players)
 		{
-            CharacterCustomizationManager CCM = I.GetComponent<CharacterCustomizationManager>();
+            CharacterCustomizationManager CCM = player.GetComponent<CharacterCustomizationManager>();
             CCM.SetKitColor(Player2KitColor);
 		}
 	}

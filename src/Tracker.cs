@@ -10,9 +10,8 @@ public class Tracker : MonoBehaviour
 	{
 		//CALCULATE ANGLE
 		float angle = Mathf.Atan2(goToTrack.transform.position.y - transform.position.y, goToTrack.transform.position.x - transform.position.x);
-		// Atan2 returns radians; despite the name, this holds degrees.
-		float angleInRad = Mathf.Rad2Deg * angle;
-		transform.rotation = Quaternion.Euler(0, 0, angleInRad);
+		float angleInDeg = Mathf.Rad2Deg * angle;
+		transform.rotation = Quaternion.Euler(0, 0, angleInDeg);
 		
 		
 		Vector3 viewportPos = Camera.main.WorldToViewportPoint(goToTrack.transform.position);

@@ -39,8 +39,8 @@ public class WeatherManager : MonoBehaviour {
 		
 		Camera.main.backgroundColor = rainSkyColor;
 		GameObject[] clouds = GameObject.FindGameObjectsWithTag("Cloud");
-		foreach(GameObject I in clouds){
-			I.GetComponent<SpriteRenderer>().color = rainCloudColor;
+		foreach(GameObject cloud in clouds){
+			cloud.GetComponent<SpriteRenderer>().color = rainCloudColor;
 		}
 
 		groundPlane.GetComponent<SpriteRenderer>().sprite = dryGroundSprite;
@@ -55,8 +55,8 @@ public class WeatherManager : MonoBehaviour {
 		
 		Camera.main.backgroundColor = snowSkyColor;
 		GameObject[] clouds = GameObject.FindGameObjectsWithTag("Cloud");
-		foreach(GameObject I in clouds){
-			I.GetComponent<SpriteRenderer>().color = snowCloudColor;
+		foreach(GameObject cloud in clouds){
+			cloud.GetComponent<SpriteRenderer>().color = snowCloudColor;
 		}
 
 		groundPlane.GetComponent<SpriteRenderer>().sprite = snowGroundSprite;
