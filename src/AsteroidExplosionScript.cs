@@ -33,12 +33,12 @@ public class AsteroidExplosionScript : MonoBehaviour {
 		Vector3 lVec = body.transform.position - expPosition;
 		
 		var lMag = lVec.magnitude;
-		var lFScale = (1 - (lMag / (float)expRadius));
+		var lFScale = (1 - (lMag / expRadius));
 		// Beyond the radius the scale would go negative and pull bodies inward, so it is clamped
 		// to zero.
 		if(lFScale <= 0f){
 			lFScale = 0f;
 		}
-		body.AddForce((Vector3)((lVec.normalized * expForce) * lFScale)); 
+		body.AddForce((lVec.normalized * expForce) * lFScale); 
 	}
 }

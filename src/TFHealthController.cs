@@ -112,7 +112,7 @@ public class TFHealthController : MonoBehaviour {
 		// jetpack rules manager if one exists.
 		if (currentGameType == Ground3D.Gametype.Jetpack) {
 
-			Component[] joints = (Component[])GetComponentsInChildren<HingeJoint2D> ();
+			Component[] joints = GetComponentsInChildren<HingeJoint2D> ();
 
 			foreach( HingeJoint2D joint in joints)
 			{

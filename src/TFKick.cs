@@ -29,7 +29,7 @@ public class TFKick : MonoBehaviour {
 
 					print("KICK");
 					foreach(ContactPoint contact in collision.contacts) {
-						GameObject blood = Instantiate(bloodParticleEffect, contact.point, Quaternion.identity) as GameObject;
+						Instantiate(bloodParticleEffect, contact.point, Quaternion.identity);
 						// The direction is normalized, so each contact adds 5700; two contacts
 						// push twice, and a still body gets no push.
 						Vector3 velocity = otherGO.GetComponent<MainCharacter3D>().Skeleton.GetComponent<Rigidbody>().velocity.normalized * 5700f;

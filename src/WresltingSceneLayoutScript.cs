@@ -18,8 +18,8 @@ public class WresltingSceneLayoutScript : MonoBehaviour {
         // Ring widths scale with post distance, e.g. a distance of 10 gives a centre of 15.5 and a
         // base of 16.35.
         float postDistance = Vector2.Distance(ringPostLeft.position, ringPostRight.position);
-        ringCenter.transform.localScale = new Vector3(postDistance * 1.55f, ringCenter.transform.localScale.y, ringCenter.transform.localScale.z); ;
-        ringBase.transform.localScale = new Vector3(postDistance * 1.635f, ringBase.transform.localScale.y, ringBase.transform.localScale.z); ;
+        ringCenter.transform.localScale = new Vector3(postDistance * 1.55f, ringCenter.transform.localScale.y, ringCenter.transform.localScale.z);
+        ringBase.transform.localScale = new Vector3(postDistance * 1.635f, ringBase.transform.localScale.y, ringBase.transform.localScale.z);
 
         // Bounds sit off-screen, 20% beyond each edge; both use the left post's y and z.
         boundsLeft.position = new Vector3(Camera.main.ViewportToWorldPoint(new Vector3(-0.2f, 0, 0)).x, ringPostLeft.transform.position.y, ringPostLeft.transform.position.z);

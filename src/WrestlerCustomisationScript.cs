@@ -85,7 +85,7 @@ public class WrestlerCustomisationScript : MonoBehaviour {
 					}
 					else
 					{
-						spr.color = spr.color = colorManager.cpuOutiftColours[25];
+						spr.color = colorManager.cpuOutiftColours[25];
 					}
 				}
 				
